@@ -1,12 +1,7 @@
 using FluentResults;
 using gardenor.lims.questionnaire.LocalEventArgs.Questions;
 using gardenor.lims.questionnaire.PagedResultToSelectTwo;
-using gardenor.lims.questionnaire.SurveyAnswerDetails;
 using gardenor.lims.questionnaire.SurveyQuestion;
-using gardenor.lims.questionnaire.SurveyQuestionChoice;
-using gardenor.lims.questionnaire.SurveyResponses;
-using gardenor.lims.questionnaire.Surveys;
-using gardenor.lims.questionnaire.SurveySections;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;

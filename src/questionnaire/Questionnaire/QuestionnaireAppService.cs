@@ -1,6 +1,7 @@
 using FluentResults;
 using gardenor.lims.questionnaire;
 using gardenor.lims.questionnaire.Args.Questionnaire;
+using gardenor.lims.questionnaire.Extensions;
 using gardenor.lims.questionnaire.PagedResultToSelectTwo;
 using Microsoft.EntityFrameworkCore;
 using System;
@@ -57,9 +58,9 @@ namespace gardenor.lims.questionnaire.Questionnaire
 
         public async Task<ResultDto> DeleteAsync(Guid id)
         {
-            // The lookup result is used without checking IsFailed, so a failed lookup passes its
-            // Value straight into DeleteAsync.
             var questionnaire =  await QuestionnaireManager.GetAsync(id).ConfigureAwait(false);
+            if (questionnaire.IsFailed)
+                return Result.Fail(questionnaire.Errors).ToResultDto();
             var result = await QuestionnaireManager.DeleteAsync(questionnaire.Value).ConfigureAwait(false);
             return result.ToResultDto();
         }

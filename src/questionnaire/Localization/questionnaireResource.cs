@@ -1,0 +1,5 @@
+namespace gardenor.lims.questionnaire.Localization;
+
+public class questionnaireResource
+{
+}
