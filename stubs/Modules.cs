@@ -9,7 +9,6 @@ using Volo.Abp.Application.Services;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.EventBus;
-using Volo.Abp.EventBus.Local;
 using Volo.Abp.Modularity;
 using Volo.Abp.ObjectMapping;
 
@@ -19,9 +18,9 @@ namespace Volo.Abp.Application
     {
         public override void PreConfigureServices(ServiceConfigurationContext context)
         {
-            // Object mappers and event handlers are found by their generic interfaces.
+            // Object mappers are found by their generic interface.
             context.Services.OnExposing(exposing => exposing.ExposedTypes.AddRange(exposing.ImplementationType.GetInterfaces()
-                .Where(type => type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(IObjectMapper<,>) || type.GetGenericTypeDefinition() == typeof(ILocalEventHandler<>)))
+                .Where(type => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IObjectMapper<,>))
                 .Select(type => new ServiceIdentifier(type))));
         }
 
