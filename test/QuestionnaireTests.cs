@@ -70,6 +70,7 @@ public class QuestionnaireTests : HostTest
         Assert.Equal(new[] { "Intake", "Lab Safety" }, (await service.GetQuestionnaireSelectTwoListAsync()).Value.Select(x => x.Text).Order());
         var found = (await service.GetQuestionnaireTitlesForAutoCompleteAsync(" lab ")).Value;
         Assert.Equal((1, lab.Id), (found.TotalCount, found.Results.Single().Id));
+        Assert.Equal(2, (await service.GetQuestionnaireTitlesForAutoCompleteAsync(null)).Value.TotalCount);
     }
 
     [Fact]

@@ -97,6 +97,10 @@ namespace gardenor.lims.questionnaire.Question
             await CheckUpdatePolicyAsync().ConfigureAwait(false);
 
             //Validation
+            if (!IsText(input) && IsOptionsEmpty(input))
+            {
+                throw new UserFriendlyException(_L["EmptyChoicesWarningText"]);
+            }
             if (HasSpaceOrSpecial(input.Name))
             {
                 throw new UserFriendlyException(_L["NameCannotHaveSpacesError"]);

@@ -128,8 +128,9 @@ namespace gardenor.lims.questionnaire.Questionnaire
             var queryable = result.Value;
 
             // Both sides are trimmed and lower-cased so matching ignores case and surrounding
-            // spaces; for example, term " lab " matches the title "Lab Safety".
-            queryable = queryable.Where(x => x.Title.Trim().ToLower().Contains(term.Trim().ToLower()));
+            // spaces; for example, term " lab " matches the title "Lab Safety", and no term matches
+            // every title.
+            queryable = queryable.Where(x => x.Title.Trim().ToLower().Contains((term ?? string.Empty).Trim().ToLower()));
 
             // ToList runs synchronously, and TotalCount equals the number of matches because no
             // paging is applied.
