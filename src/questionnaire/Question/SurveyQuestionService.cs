@@ -42,9 +42,9 @@ namespace gardenor.lims.questionnaire.Question
                                     x => x.Name.ToLower().Trim().Contains(term.ToLower().Trim()))
             ).ConfigureAwait(false);
 
-            var entity = ObjectMapper.Map<List<SurveyQuestionEntity>, List<SelectTwoDto<Guid>>>(resultList);
+            var items = ObjectMapper.Map<List<SurveyQuestionEntity>, List<SelectTwoDto<Guid>>>(resultList);
 
-            return new PagedResultSelectDto<SelectTwoDto<Guid>>(entity.Count, entity);
+            return new PagedResultSelectDto<SelectTwoDto<Guid>>(items.Count, items);
         }
 
         protected override async Task<IQueryable<SurveyQuestionEntity>> CreateFilteredQueryAsync(SurveyQuestionGetListDto input)
@@ -130,12 +130,12 @@ namespace gardenor.lims.questionnaire.Question
         {
 
             var queryable = await Repository.GetQueryableAsync().ConfigureAwait(false);
-            var answers = queryable.Select(x => new SelectTwoDto<Guid>(x.Id)
+            var questions = queryable.Select(x => new SelectTwoDto<Guid>(x.Id)
             {
                 Text = x.Name
             });
 
-            return Result.Ok(answers.ToList()).ToResultDto();
+            return Result.Ok(questions.ToList()).ToResultDto();
         }
         public async Task<ResultDto<List<SurveyQuestionDto>>> GetQuestionsByIdsAsync(SurveyQuestionGetListDto input)
         {
@@ -148,10 +148,10 @@ namespace gardenor.lims.questionnaire.Question
                 queryable = queryable.WhereIf(input.Ids != null && input.Ids.Any(), x => input.Ids.Contains(x.Id));
 
 
-                var entity = await queryable.ToListAsync()
+                var entities = await queryable.ToListAsync()
                    .ConfigureAwait(false);
 
-                var result = Result.Ok(entity.Select(x => QuestionMapper.ToQuestionDto(x)).ToList());
+                var result = Result.Ok(entities.Select(x => QuestionMapper.ToQuestionDto(x)).ToList());
 
                 return result.ToResultDto();
             }

@@ -47,13 +47,13 @@ namespace gardenor.lims.questionnaire.Questionnaire
                 QuestionName = x.QuestionName
             }).ToList();
 
-            var result2 = await QuestionnaireManager.AddQuestionnaireQuestionsListAsync(result.Value, questionnaireQuestionArgs).ConfigureAwait(false);
-            if (result2.IsFailed)
-                return Result.Fail<QuestionnaireDto>(result2.Errors).ToResultDto();
+            var questionsResult = await QuestionnaireManager.AddQuestionnaireQuestionsListAsync(result.Value, questionnaireQuestionArgs).ConfigureAwait(false);
+            if (questionsResult.IsFailed)
+                return Result.Fail<QuestionnaireDto>(questionsResult.Errors).ToResultDto();
 
             // The DTO is built from the entity returned by the link step, so the response includes
             // the added questions.
-            return Result.Ok(result2.Value.ToQuestionnaireDto()).ToResultDto();
+            return Result.Ok(questionsResult.Value.ToQuestionnaireDto()).ToResultDto();
         }
 
         public async Task<ResultDto> DeleteAsync(Guid id)
@@ -139,11 +139,11 @@ namespace gardenor.lims.questionnaire.Questionnaire
                 Text = c.Title
             }).ToList();
 
-            var result1 = new PagedResultSelectDto<SelectTwoDto<Guid>>();
-            result1.Results = queryResult;
-            result1.TotalCount = queryResult.Count();
+            var pagedResult = new PagedResultSelectDto<SelectTwoDto<Guid>>();
+            pagedResult.Results = queryResult;
+            pagedResult.TotalCount = queryResult.Count();
 
-            return Result.Ok(result1).ToResultDto();
+            return Result.Ok(pagedResult).ToResultDto();
         }
 
         /// <summary>
@@ -165,19 +165,19 @@ namespace gardenor.lims.questionnaire.Questionnaire
                 QuestionName = x.QuestionName
             }).ToList();
 
-            var result2 = await QuestionnaireManager.UpdateQuestionnaireQuestionsListAsync(result.Value, questionnaireQuestionArgs).ConfigureAwait(false);
-            if (result2.IsFailed)
-                return Result.Fail<QuestionnaireDto>(result2.Errors).ToResultDto();
+            var questionsResult = await QuestionnaireManager.UpdateQuestionnaireQuestionsListAsync(result.Value, questionnaireQuestionArgs).ConfigureAwait(false);
+            if (questionsResult.IsFailed)
+                return Result.Fail<QuestionnaireDto>(questionsResult.Errors).ToResultDto();
 
-            var result3 = await QuestionnaireManager.UpdateAsync(result2.Value, new UpdateQuestionnaireArgs() 
+            var updateResult = await QuestionnaireManager.UpdateAsync(questionsResult.Value, new UpdateQuestionnaireArgs() 
             { 
                 Title = input.Title
             }).ConfigureAwait(false);
 
-            if(result3.IsFailed)
-                return Result.Fail<QuestionnaireDto>(result3.Errors).ToResultDto();
+            if(updateResult.IsFailed)
+                return Result.Fail<QuestionnaireDto>(updateResult.Errors).ToResultDto();
 
-            return Result.Ok(result3.Value.ToQuestionnaireDto()).ToResultDto();
+            return Result.Ok(updateResult.Value.ToQuestionnaireDto()).ToResultDto();
 
         }
     }

@@ -25,14 +25,14 @@ public class QuestionnaireAnswerAppService : ApplicationService, IQuestionnaireA
     /// </summary>
     public async Task<ResultDto<QuestionnaireAnswerDto>> CreateAsync(CreateUpdateQuestionnaireAnswerDto answer)
     {
-        var enityresult = await QuestionnaireAnswerManager.CreateAsync(QuestionnaireAnswerEntity.Create(answer.ToCreateQuestionnaireAnswerArgs())).ConfigureAwait(false);
-        if (enityresult.IsFailed)
+        var entityResult = await QuestionnaireAnswerManager.CreateAsync(QuestionnaireAnswerEntity.Create(answer.ToCreateQuestionnaireAnswerArgs())).ConfigureAwait(false);
+        if (entityResult.IsFailed)
         {
             // Errors are re-wrapped under the DTO type so callers get the same result shape on
             // success and failure.
-            return Result.Fail<QuestionnaireAnswerDto>(enityresult.Errors).ToResultDto();
+            return Result.Fail<QuestionnaireAnswerDto>(entityResult.Errors).ToResultDto();
         }
-        else return Result.Ok(enityresult.Value.ToQuestionnaireAnswerDto()).ToResultDto();
+        else return Result.Ok(entityResult.Value.ToQuestionnaireAnswerDto()).ToResultDto();
     }
 
     /// <summary>
