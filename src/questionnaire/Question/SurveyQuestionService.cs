@@ -88,7 +88,7 @@ namespace gardenor.lims.questionnaire.Question
 
             // Runs only after every check above has passed, so a rejected input never reaches the
             // base create.
-            return await base.CreateAsync(input).ConfigureAwait(false);;
+            return await base.CreateAsync(input).ConfigureAwait(false);
         }
 
         public override async Task<SurveyQuestionDto> UpdateAsync(Guid id, CreateUpdateSurveyQuestionDto input)
@@ -173,7 +173,7 @@ namespace gardenor.lims.questionnaire.Question
             await LocalEventBus.PublishAsync(
                 new QuestionDeletedLocalEto
                 {
-                    TenantId = CurrentTenant.Id ?? System.Guid.Empty,
+                    TenantId = CurrentTenant.Id ?? Guid.Empty,
                     QuestionId = id,
                     CurrentUser = CurrentUser.ToCustomCurrentUser()
                 }

@@ -110,22 +110,19 @@ namespace gardenor.lims.questionnaire.Questionnaire
         /// </summary>
         public async Task<ResultDto<List<SelectTwoDto<Guid>>>> GetQuestionnaireSelectTwoListAsync()
         {
-            var result1 = await QuestionnaireManager.GetQueryableAsync().ConfigureAwait(false);
-            var queryable = result1.Value;
+            var queryable = (await QuestionnaireManager.GetQueryableAsync().ConfigureAwait(false)).Value;
 
             var queryResult = await queryable.Select(c => new SelectTwoDto<Guid>(c.Id)
             {
                 Text = c.Title
             }).ToListAsync().ConfigureAwait(false);
 
-            var result = Result.Ok(queryResult);
-            return result.ToResultDto();
+            return Result.Ok(queryResult).ToResultDto();
         }
 
         public async Task<ResultDto<PagedResultSelectDto<SelectTwoDto<Guid>>>> GetQuestionnaireTitlesForAutoCompleteAsync(string term)
         {
-            FluentResults.Result<IQueryable<QuestionnaireEntity>> result = await QuestionnaireManager.GetQueryableAsync().ConfigureAwait(false);
-            var queryable = result.Value;
+            var queryable = (await QuestionnaireManager.GetQueryableAsync().ConfigureAwait(false)).Value;
 
             // Both sides are trimmed and lower-cased so matching ignores case and surrounding
             // spaces; for example, term " lab " matches the title "Lab Safety", and no term matches

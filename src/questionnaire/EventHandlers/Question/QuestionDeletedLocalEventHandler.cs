@@ -55,7 +55,7 @@ namespace gardenor.lims.questionnaire.EventHandlers.Question
                 {
                     Logger.LogInformation("Question {id} removed succesfully from questionnaire {name}, Service {service}, Method: {method}",
                         eventData.QuestionId.ToString(), item.Title, nameof(QuestionDeletedLocalEventHandler), nameof(ProcessEventAsync));
-                };
+                }
             }
         }
 
