@@ -10,7 +10,7 @@ namespace gardenor.lims.Question
     {
         public questionnaireApplicationAutoMapperProfile()
         {
-            // This member configuration has no MapFrom, so it does not set Options from the
+            // This member configuration sets nothing, so Options is still mapped by name from the
             // entity.
             CreateMap<SurveyQuestionEntity, SurveyQuestionDto>()
               .ForMember(x => x.Options, map => map.ToString());
